@@ -130,7 +130,7 @@ namespace RCAddInRevCloudCS
             ListParameterItem cloudTypeItem = (ListParameterItem)command.GetParameterItemByID(0);
             if (cloudTypeItem.IsEmpty)
                 return;
-            DeformType deformtype = (DeformType)cloudTypeItem.SelectedIndex;
+            DeformType deformType = (DeformType)cloudTypeItem.SelectedIndex;
 
             DoubleParameterItem pitchItem = (DoubleParameterItem)command.GetParameterItemByID(1);
             if (pitchItem.IsEmpty)
@@ -188,7 +188,7 @@ namespace RCAddInRevCloudCS
             bool conclude = false;
             if (argumentItem is ShapeParameterItem)
             {
-                conclude = RevCloudFromShape(shape, layout, deformtype, pitch, reverse, group);
+                conclude = RevCloudFromShape(shape, layout, deformType, pitch, reverse, group);
             }
             else
             {
@@ -196,7 +196,7 @@ namespace RCAddInRevCloudCS
                 int pointCount = pointItem.Points.Length;
                 System.Collections.ArrayList pointList = new System.Collections.ArrayList();
                 pointList.AddRange(pointItem.Points);
-                conclude = RevCloudPointList(pointList, deformtype, pitch, reverse, group);
+                conclude = RevCloudPointList(pointList, deformType, pitch, reverse, group);
             }
             if (conclude)
             {
