@@ -137,15 +137,15 @@ namespace RCAddInRevCloudCS
                 return;
             double pitch = pitchItem.Value;
 
-            cloudTypeItem = (ListParameterItem)command.GetParameterItemByID(2);
-            if (cloudTypeItem.IsEmpty)
+            ListParameterItem directionItem = (ListParameterItem)command.GetParameterItemByID(2);
+            if (directionItem.IsEmpty)
                 return;
-            bool reverse = (cloudTypeItem.SelectedIndex == 0) ? false : true;
+            bool reverse = (directionItem.SelectedIndex == 0) ? false : true;
 
-            cloudTypeItem = (ListParameterItem)command.GetParameterItemByID(3);
-            if (cloudTypeItem.IsEmpty)
+            ListParameterItem groupingItem = (ListParameterItem)command.GetParameterItemByID(3);
+            if (groupingItem.IsEmpty)
                 return;
-            bool group = (cloudTypeItem.SelectedIndex == 0) ? true : false;
+            bool group = (groupingItem.SelectedIndex == 0) ? true : false;
 
             Shape shape = null;
             Layout layout = null;
