@@ -1,7 +1,6 @@
 // A plain stand-in for RootPro CAD, the host program of the add-in, which can't be had here.
 // It holds the members that the add-in calls and the few that a host uses to do the CAD's part.
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using RootPro.RootProCAD.Command;
 using RootPro.RootProCAD.Geometry;
@@ -53,7 +52,6 @@ namespace RootPro.RootProCAD
 
         public Drawing CurrentDrawing { get; private set; }
         public UndoManager UndoManager { get; } = new UndoManager();
-        public SelectionManager SelectionManager { get; } = new SelectionManager();
     }
 
     // The stand-in keeps no undo history.
@@ -66,11 +64,6 @@ namespace RootPro.RootProCAD
         public void EndUndoUnit()
         {
         }
-    }
-
-    public class SelectionManager
-    {
-        public List<Shape> SelectedShapes { get; } = new List<Shape>();
     }
 
     public class Drawing

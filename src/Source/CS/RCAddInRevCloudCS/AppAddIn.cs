@@ -193,7 +193,6 @@ namespace RCAddInRevCloudCS
             else
             {
                 PointListParameterItem pointItem = (PointListParameterItem)argumentItem;
-                int pointCount = pointItem.Points.Length;
                 System.Collections.ArrayList pointList = new System.Collections.ArrayList();
                 pointList.AddRange(pointItem.Points);
                 conclude = RevCloudPointList(pointList, deformType, pitch, reverse, group);
@@ -209,7 +208,6 @@ namespace RCAddInRevCloudCS
 
         private bool RevCloudFromShape(Shape shape, Layout layout, DeformType deformType, double pitch, bool reverse, bool group)
         {
-            SelectionManager manager = this.ActiveDocument.SelectionManager;
             Shape shapeInWorld = shape;
             if (layout != null)
             {
@@ -219,7 +217,6 @@ namespace RCAddInRevCloudCS
                     shapeInWorld = drawingView.TransformShapeLocalToWorld(layout, shape);
             }
 
-            int selectionCount = manager.SelectedShapes.Count;
             System.Collections.ArrayList pointList = new System.Collections.ArrayList();
             if (shape is LineShape)
             {
