@@ -417,11 +417,11 @@ namespace RCAddInRevCloudCS
         private Assembly ResolveAssembly(object sender, ResolveEventArgs args)
         {
             AssemblyName assAssemblyName = new AssemblyName(args.Name);
-            foreach (Assembly assRunningAssmebly in System.AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Assembly assRunningAssembly in System.AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (AssemblyName.ReferenceMatchesDefinition(assAssemblyName, assRunningAssmebly.GetName()))
+                if (AssemblyName.ReferenceMatchesDefinition(assAssemblyName, assRunningAssembly.GetName()))
                 {
-                    return assRunningAssmebly;
+                    return assRunningAssembly;
                 }
             }
 
